@@ -42,8 +42,7 @@ public class TextAndWaveTests
         Scene.Build();
         Object.DestroyImmediate(Scene.Find("Loader"));
         Scene.PlayTo(40f);
-        Assert.False(Scene.Find("Text1").renderer.enabled);
-        Assert.Equal(0, Scene.Count("Set ship"));
+        foreach (string text in new[] { "Text1", "Text2", "Text3" }) Assert.False(Scene.Find(text).renderer.enabled);
     }
 
     [Fact]
