@@ -17,9 +17,6 @@ public class NameDrop : MonoBehaviour {
 
         Qvent.Instance.OnStartDemo += StartDemo;
 		Qvent.Instance.OnFirstText += FirstText;
-		// FirstText is subscribed twice, so each OnFirstText runs it twice and only one of the two
-		// is removed in OnDestroy.
-		Qvent.Instance.OnFirstText += FirstText;
 		Qvent.Instance.OnSecondText += SecondText;
 		Qvent.Instance.OnThirdText += ThirdText;
         Qvent.Instance.OnLowerToWaves += LowerToWaves;

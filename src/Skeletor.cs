@@ -96,8 +96,7 @@ public class Skeletor : MonoBehaviour {
 
         foreach (Rigidbody r in rb.transform.parent.gameObject.GetComponentsInChildren<Rigidbody>())
 		{
-			// rb was just made kinematic, so this test never passes and the loop changes nothing.
-			if(!rb.isKinematic){				
+			if(!r.isKinematic){				
 				r.velocity = force;
 				r.angularVelocity = angForce;
 			}

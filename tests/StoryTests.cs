@@ -42,11 +42,16 @@ public class StoryTests
         Transform head = torso.FindChild("Head");
         Assert.True(torso.rigidbody.velocity.x > 100f);
         Assert.Equal(-13f, landing.position.y);
+        head.rigidbody.velocity = head.rigidbody.angularVelocity = Vector3.one;
 
         Scene.PlayTo(51.4f);
         Assert.Equal(-3f, landing.position.y, 3);
         Assert.Equal(1, Scene.Count("Set ship Tiny"));
         Assert.Equal(1, Scene.Count("DANCE MOVE!"));
+        // The dance stops every body that is not kinematic; the kinematic torso keeps its toss.
+        Scene.Near(Vector3.zero, head.rigidbody.velocity);
+        Scene.Near(Vector3.zero, head.rigidbody.angularVelocity);
+        Assert.True(torso.rigidbody.velocity.x > 100f);
         float lowest = 1000f;
         while (Time.time < 52.2f)
         {

@@ -17,12 +17,16 @@ public class TextAndWaveTests
         Assert.False(text1.renderer.enabled);
         Assert.Equal(0, first);
         float biggest = 0;
+        int tweens = 0;
         while (Time.time < 31.6f)
         {
             Player.Step();
+            if (tweens == 0) tweens = text1.GetComponentsInChildren<iTween>().Length;
             biggest = Mathf.Clamp(text1.transform.localScale.x, biggest, 2f);
         }
         Assert.True(text1.renderer.enabled);
+        // One pop, one scale tween, as on the second and third texts.
+        Assert.Equal(1, tweens);
         Assert.Equal(1.1337f, biggest, 3);
         Assert.Equal(1f, text1.transform.localScale.x);
         Assert.False(Scene.Find("Text2").renderer.enabled);
