@@ -52,11 +52,11 @@ public class Skull : MonoBehaviour {
 
         if (popp)
         {
-            // The check comes before the increment, so the last pulse frame can go slightly past
+            // The check comes before the increment, so the last pulse frame holds the peak
             // scale 1.1337.
             if (poppTimer > poppDuration)
             {
-                poppTimer = 0f;
+                poppTimer = poppDuration;
                 popp = false;
                 lastStateScale = transform.localScale;
             }

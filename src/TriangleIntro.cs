@@ -149,11 +149,16 @@ public class TriangleIntro : MonoBehaviour {
 		}
 	}
 	
+	bool waving = false;
+
 	void BigPoppEnd() {
 		iTween.ScaleTo(this.gameObject, iTween.Hash("scale", this.originalScale, "easetype", iTween.EaseType.easeOutBounce, "time", bigPopDuration*0.5f));
 		// Starts a bobbing toggle every 0.5 s that never stops, flipping the wave's bob direction
-		// each time.
-		StartCoroutine(WaveRoutine(0.5f));
+		// each time; a replayed intro keeps the one already running.
+		if (!this.waving) {
+			this.waving = true;
+			StartCoroutine(WaveRoutine(0.5f));
+		}
 	}
 
 	IEnumerator WaveRoutine(float seconds) {

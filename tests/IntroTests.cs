@@ -89,6 +89,28 @@ public class IntroTests
         Scene.Near(new Vector3(0, -6, 0), triangle.position);
         Scene.PlayTo(6.5f);
         Scene.Near(new Vector3(0, -1.25f, 0), triangle.position);
+
+        // The replay's big pop keeps the one bobbing loop: the ocean turns as often as without it.
+        int turnsAfterReplay = OceanTurns(7f, 10f);
+        Scene.Build();
+        Assert.Equal(OceanTurns(7f, 10f), turnsAfterReplay);
+    }
+
+    static int OceanTurns(float from, float to)
+    {
+        Transform ocean = Scene.Find("Ocean").transform;
+        Scene.PlayTo(from);
+        int turns = 0;
+        float last = ocean.position.y, lastStep = 0;
+        while (Time.realtimeSinceStartup < to)
+        {
+            Player.Step();
+            float step = ocean.position.y - last;
+            if (step * lastStep < 0) turns++;
+            last = ocean.position.y;
+            lastStep = step;
+        }
+        return turns;
     }
 
     [Fact]
