@@ -32,7 +32,7 @@ public class Backdrop : MonoBehaviour {
         // Obtaining quad object
         MeshRenderer rend = this.gameObject.GetComponent<MeshRenderer>();
         // Assigning generated texture
-        rend.material.mainTexture = tex as Texture;
+        rend.material.mainTexture = tex;
 
         kernel = shader.FindKernel("BurningShip");
 

@@ -78,7 +78,7 @@ public class BambooBombah : MonoBehaviour {
         // Obtaining quad object
         MeshRenderer rend = this.gameObject.GetComponent<MeshRenderer>();
         // Assigning generated texture
-        rend.material.mainTexture = tex as Texture;
+        rend.material.mainTexture = tex;
 
         // Kernel indices are looked up by enum name, so each enum entry must match a kernel name
         // in the shader, or FindKernel fails.

@@ -191,9 +191,8 @@ public class Birgolizer : MonoBehaviour {
         {
             // Amplitudes are the head's local position on first call, so the wave swings up to
             // that far from its parent origin.
-            SinusMove newSinusMove = new SinusMove(transform, transform.localPosition.x, transform.localPosition.y, 1f, 5f, 0f);
-            sinusMovements.Add(key, newSinusMove);
-            sinusMove = newSinusMove;
+            sinusMove = new SinusMove(transform, transform.localPosition.x, transform.localPosition.y, 1f, 5f, 0f);
+            sinusMovements.Add(key, sinusMove);
         }
         sinusMove.index += Time.deltaTime;
         float x = sinusMove.amplitudeX * Mathf.Cos(sinusMove.omegaX * sinusMove.index);

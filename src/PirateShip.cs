@@ -60,7 +60,6 @@ public class PirateShip : MonoBehaviour {
     {
         if (firstTransitionDone)
         {
-            var pos = this.transform.localPosition;
             var camPos = Camera.main.transform.position;
 
             // Only x follows the camera; y and z stay where the ship is.

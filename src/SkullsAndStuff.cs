@@ -43,8 +43,7 @@ public class SkullsAndStuff : MonoBehaviour {
 		GameObject go = Object.Instantiate(skeletorPrefab) as GameObject;
 		go.transform.position = new Vector3(0,0,0);
 		LastLandingPoint.currentInstance.ShowLastLanding();
-		Skeletor sk = go.AddComponent<Skeletor>();
-		sk.SetUpForLastTimeDance();
+		go.AddComponent<Skeletor>().SetUpForLastTimeDance();
 	}
 	
 	void Update () {

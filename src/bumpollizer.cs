@@ -18,13 +18,12 @@ public class bumpollizer : MonoBehaviour {
 
     private GameObject createGameObject(Object prefab, Vector3 position, Quaternion rotation)
     {
-        return (GameObject)((GameObject)Instantiate(prefab, position, rotation));
+        return (GameObject)Instantiate(prefab, position, rotation);
     }
 
     private Object loadPrefab(string path)
     {
-        Object loadedObject = Resources.Load(path);
-        return loadedObject;
+        return Resources.Load(path);
     }
 	
 	
