@@ -103,7 +103,7 @@ public class Skeletor : MonoBehaviour {
 		}
 
 		// oncompletetarget sends the callback to this object and not to the tweened torso.
-		iTween.RotateTo(rb.gameObject, iTween.Hash("rotation", new Vector3(0, 0, 0), "islocal", true, "easetype", iTween.EaseType.easeInOutSine, "time", 0.5337f, "oncomplete", "DanceMovePosition1", "oncompletetarget", this.gameObject));
+		iTween.RotateTo(rb.gameObject, iTween.Hash("rotation", new Vector3(0, 0, 0), "islocal", true, "easetype", iTween.EaseType.easeInOutSine, "time", duration, "oncomplete", "DanceMovePosition1", "oncompletetarget", this.gameObject));
 
     }
 
