@@ -109,8 +109,6 @@ public class TriangleIntro : MonoBehaviour {
 		StartCoroutine(FadeAllInArray(this.gameObject.GetComponentsInChildren<Transform>(), new Transform[] {Eye.lastInstance.gameObject.transform}, 1.0f, 0.001f));
 	}
 
-#pragma warning disable 0693
-
 	bool startFadingFadeList = false;	
 	Transform[] fadeList;
 	Transform[] ignoreList;
