@@ -107,13 +107,13 @@ public class Eye : MonoBehaviour {
             Back();
         }
         niceDir = !niceDir;
-        // Together with MoveToTarget this loops forever until OutoStart stops all tweens.
+        // Together with MoveToTarget this loops forever until OutroStart stops all tweens.
         iTween.MoveTo(gameObject, iTween.Hash("position", originalPosition, "islocal", true, "easetype", iTween.EaseType.easeOutSine, "time", duration, "oncomplete", "MoveToTarget"));
         
         
     }
 
-	public void OutoStart() {
+	public void OutroStart() {
 		outroStarted = true;
 		// Stops the pulse loop so its callbacks cannot restart it during the outro.
 		iTween.Stop(gameObject);

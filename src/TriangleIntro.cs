@@ -73,7 +73,7 @@ public class TriangleIntro : MonoBehaviour {
 
 	IEnumerator DelayBeforeOutro(float seconds) {
 		yield return new WaitForSeconds (seconds);
-		Eye.lastInstance.OutoStart();
+		Eye.lastInstance.OutroStart();
 	}
 
 	void DelayBeforeSway() {
