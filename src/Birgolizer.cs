@@ -18,7 +18,7 @@ public class Birgolizer : MonoBehaviour {
     int state = 0;
     string lastMessage = "nothing written yet";
     float totalTime = 0f;
-    bool deatchedHead = false;
+    bool detachedHead = false;
     private class SinusMove
     {
         public Transform transform;
@@ -73,12 +73,12 @@ public class Birgolizer : MonoBehaviour {
             printOnce("Detach head");
             // The head is unparented and given a rigidbody only once, since AddComponent again
             // would add a second body.
-            if (!deatchedHead)
+            if (!detachedHead)
             {
                 head.transform.parent = null;
                 head.AddComponent<Rigidbody>();
                 head.rigidbody.useGravity = false;
-                deatchedHead = true;
+                detachedHead = true;
             }
             head.rigidbody.AddForce(new Vector3(0, 50 * Time.fixedDeltaTime, 0));
             // Once the head rises above y = 3 its motion is cleared before the sine wave takes
