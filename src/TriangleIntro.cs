@@ -23,7 +23,7 @@ public class TriangleIntro : MonoBehaviour {
 	Quaternion originalLocalRotation = Quaternion.identity;
 
 	public float swayDurationLegacy = 1.0f;
-	float swayDuration;
+	float swayTimer;
 	Quaternion lastSway = Quaternion.identity;
 	bool doSway = false;
 	Quaternion swayTarget = Quaternion.identity;
@@ -190,11 +190,11 @@ public class TriangleIntro : MonoBehaviour {
 			// The Lerp factor smoothDeltaTime*7 eases y toward -0.25 at a roughly
 			// frame-rate-independent pace.
 			this.transform.position = Vector3.Lerp(this.transform.position, new Vector3(this.transform.position.x, -0.25f, this.transform.position.z), Time.smoothDeltaTime*7);
-			this.swayDuration += Time.deltaTime;
-			float prog = this.swayDuration/this.swayDurationLegacy;
+			this.swayTimer += Time.deltaTime;
+			float prog = this.swayTimer/this.swayDurationLegacy;
 			this.transform.localRotation = Quaternion.Slerp(lastSway, swayTarget, prog);
-			if(this.swayDuration > swayDurationLegacy) {
-				this.swayDuration = 0;
+			if(this.swayTimer > swayDurationLegacy) {
+				this.swayTimer = 0;
 				this.swayDir = !this.swayDir;
 				this.lastSway = this.transform.localRotation;
 				// Negating all Euler angles mirrors the target, so the next swing goes the other
