@@ -42,7 +42,7 @@ public class NameDrop : MonoBehaviour {
 	public float delay2 = 32f;
 	public float delay3 = 34f;
     bool startDemo;
-    bool bool1, bool2, bool3 = false;
+    bool popped1, popped2, popped3 = false;
 
 	void StartDemo(){
         startDemo = true;
@@ -50,17 +50,17 @@ public class NameDrop : MonoBehaviour {
 
 	void FirstText(){
 		tp1.Popp ();
-        bool1 = true;
+        popped1 = true;
 	}
 
 	void SecondText(){
 		tp2.Popp ();
-        bool2 = true;
+        popped2 = true;
 	}
 
 	void ThirdText(){
 		tp3.Popp ();
-        bool3 = true;
+        popped3 = true;
 	}
 
     void LowerToWaves()
@@ -75,7 +75,7 @@ public class NameDrop : MonoBehaviour {
         if (!startDemo)
             return;
 
-        // Each delay counts down once StartDemo has fired; the bool flags stop the matching event
+        // Each delay counts down once StartDemo has fired; the popped flags stop the matching event
         // from being raised again on later frames.
         delay1 -= Time.deltaTime;
 		delay2 -= Time.deltaTime;
@@ -83,11 +83,11 @@ public class NameDrop : MonoBehaviour {
 
         // The flags are set by the event handlers, so a text fires once even if the event also
         // arrives from elsewhere.
-        if (delay1 < 0 && !bool1)
+        if (delay1 < 0 && !popped1)
             Qvent.FirstText();
-		if(delay2 < 0 && !bool2)
+		if(delay2 < 0 && !popped2)
             Qvent.SecondText();
-		if(delay3 < 0 && !bool3)
+		if(delay3 < 0 && !popped3)
             Qvent.ThirdText();
 
 	}
