@@ -14,7 +14,7 @@ public class Eye : MonoBehaviour {
     Vector3 originalLocalScale = Vector3.zero;
     public float outroDuration = 8f;
     private float bigPopDuration = .5f;
-    private bool niceDir = false;
+    private bool forthNext = false;
 
 	private bool outroStarted = false;
 
@@ -96,7 +96,7 @@ public class Eye : MonoBehaviour {
     {
         // Alternates shrinking and restoring scale; the opposite named tween is stopped first so
         // the two do not fight.
-        if (niceDir)
+        if (forthNext)
         {
             iTween.StopByName("back");
             Forth();
@@ -106,7 +106,7 @@ public class Eye : MonoBehaviour {
             iTween.StopByName("forth");
             Back();
         }
-        niceDir = !niceDir;
+        forthNext = !forthNext;
         // Together with MoveToTarget this loops forever until OutroStart stops all tweens.
         iTween.MoveTo(gameObject, iTween.Hash("position", originalPosition, "islocal", true, "easetype", iTween.EaseType.easeOutSine, "time", duration, "oncomplete", "MoveToTarget"));
         
