@@ -59,9 +59,9 @@ public class BambooBombah : MonoBehaviour {
 	/// </summary>
 	public static BambooBombah currentInstance = null;
 
-	public void ShowMe(bool boolean)
+	public void ShowMe(bool show)
 	{
-		this.gameObject.renderer.enabled = boolean;
+		this.gameObject.renderer.enabled = show;
 	}
     void Start()
     {
